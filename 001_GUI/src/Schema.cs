@@ -47,6 +47,7 @@ namespace GUI
         /// </summary>
         public void fOptim(ref DevExpress.XtraEditors.XtraForm form)
         {
+            stForm = form;
             System.Threading.ThreadStart scheduler = new System.Threading.ThreadStart(startOptimize);
             thread = new System.Threading.Thread(scheduler);
            

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using KIN;
+using kin;
 
 namespace GUI
 {
@@ -13,6 +15,16 @@ namespace GUI
         private string title;        
         private Schema schema;
         public List<String> DicCheckedReactants;
+
+        /// <summary>
+        /// Makes the native variant; the schema keeps it as the variant that optimization works on.
+        /// </summary>
+        unsafe public Variant(Schema schema)
+        {
+            this.schema = schema;
+            this.pVariant = Module1.za(schema.pSchema);
+            schema.variant = this;
+        }
 
         #region ===== Private Methods
         /// <summary>
@@ -46,6 +58,50 @@ namespace GUI
             KIN.Expression* texp = Module1.zq(this.pVariant);
             t = Module1.zv(texp); 
             return t;
+        }
+        /// <summary>The initial concentration of a reactant as text, RTF unless plain.</summary>
+        unsafe public string getCurConc(string name, bool plain)
+        {
+            KIN.Expression* e = Module1.zb(this.pVariant, Plain(name));
+            if (e == null)
+                throw new ArgumentException(Plain(name));
+            string s = Module1.zv(e).ToString(CultureInfo.InvariantCulture);
+            return plain ? s : Tools.GetRtfFrom(s);
+        }
+        /// <summary>The rate constant of a reaction as text, RTF unless plain.</summary>
+        public string getRateQuot(string name, bool plain)
+        {
+            return getCurConc(name, plain);
+        }
+        /// <summary>Sets an initial concentration, a rate constant or the time (RTF name and value).</summary>
+        unsafe public void setValue(string name, string value)
+        {
+            if (!Module1.zc(this.pVariant, Plain(name), Plain(value)))
+                throw new Exception("Неверное значение «" + Plain(value) + "» для «" + Plain(name) + "»");
+        }
+        /// <summary>Whether the reactant at this index of GetReactantNames is held constant.</summary>
+        unsafe public bool isConstraint(int index)
+        {
+            List<CItem> list = new List<CItem>();
+            this.schema.GetReactantNames(ref list);
+            return Module1.zf(this.pVariant, list[index].XMLName);
+        }
+        unsafe public void setConstraint(string name, bool constant)
+        {
+            Module1.zg(this.pVariant, Plain(name), constant);
+        }
+        /// <summary>The reactant's experimental data, "scale|t v, t v, ...", "" when none.</summary>
+        unsafe public string getData(string name)
+        {
+            return new string(Module1.zd(this.pVariant, Plain(name)));
+        }
+        unsafe public void setData(string name, string data)
+        {
+            Module1.ze(this.pVariant, Plain(name), data);
+        }
+        private static string Plain(string rtf)
+        {
+            return Tools.GetTextFrom(rtf).Trim();
         }
         #endregion
         #endregion
