@@ -70,7 +70,7 @@ namespace GUI
 
         unsafe public int getRCOrder(string name)
         {
-            return Module1.je(this.pSchema, Tools.GetTextFrom(name).Trim());
+            return Module1.je(this.pSchema, Variant.Plain(name));
         }
 
         unsafe public OUTPUT Calculate(Variant variant)

@@ -99,7 +99,7 @@ namespace GUI
         {
             Module1.ze(this.pVariant, Plain(name), data);
         }
-        private static string Plain(string rtf)
+        internal static string Plain(string rtf)
         {
             return Tools.GetTextFrom(rtf).Trim();
         }
