@@ -41,12 +41,16 @@ namespace tests
                 variant.setValue("B", "2");
                 variant.setValue("A + B -> C", "1");
                 variant.setValue("time", "1");
+                Ui.Field<Control>(main, "txtP").Text = "A, B, C, D, A'";
                 Ui.Click(main, "Таблица");
                 frmTable table = Ui.Owned<frmTable>(main);
                 TreeList tree = Ui.Field<TreeList>(table, "treeList1");
                 Assert.Equal(101, tree.Nodes.Count);
-                // Columns in visible order: D, C, B, A, time. d[A]/dt = -[A]([A] + 1), so [A](1) = 1 / (2e - 1).
-                Assert.Equal("0,225", tree.Nodes[100].GetDisplayText(tree.GetColumnByVisibleIndex(3)));
+                // Columns in visible order: D, C, B, A', A, time. d[A]/dt = -[A]([A] + 1), so [A](1) = 1 / (2e - 1).
+                Assert.Equal("-2,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(3)));
+                Assert.Equal("1,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(4)));
+                Assert.Equal("0,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(0)));
+                Assert.Equal("0,225", tree.Nodes[100].GetDisplayText(tree.GetColumnByVisibleIndex(4)));
                 Assert.Equal("1,225", tree.Nodes[100].GetDisplayText(tree.GetColumnByVisibleIndex(2)));
 
                 DataGridView grid = Ui.All<DataGridView>(tree).First();
@@ -56,8 +60,8 @@ namespace tests
                 table.CopySelectedToClipboard();
                 string[] lines = Clipboard.GetText().Split('\n').OrderBy(line => line).ToArray();
                 Assert.Equal(2, lines.Length);
-                Assert.StartsWith("0.000\t0.000\t2.000\t1.000\t0.000", lines[0]);
-                Assert.StartsWith("0.000\t0.775\t1.225\t0.225\t1.000", lines[1]);
+                Assert.StartsWith("0.000\t0.000\t2.000\t-2.000\t1.000\t0.000", lines[0]);
+                Assert.StartsWith("0.000\t0.775\t1.225\t-0.276\t0.225\t1.000", lines[1]);
 
                 form = SaveScheme(main, "A + B -> C");
                 Assert.Equal("A, B, C", Ui.Field<Control>(main, "txtP").Text);

@@ -10,6 +10,7 @@ namespace minikin
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += (sender, e) => DevExpress.XtraEditors.XtraMessageBox.Show(e.Exception.Message);
             Application.Run(new frmMain());
         }
     }

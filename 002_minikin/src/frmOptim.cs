@@ -137,6 +137,7 @@ namespace minikin
 			base.Controls.Add(this.btnSave);
 			base.Controls.Add(this.btnCancel);
 			base.Name = "frmOptim";
+			base.ControlBox = false;
 			base.ShowIcon = false;
 			this.Text = "Оптимизация констант";
 			base.Shown += new EventHandler(this.frmOptim_Shown);

@@ -81,11 +81,9 @@ namespace minikin
                 {
                     if (item == k)
                     {
-                        // A name in p ending in an apostrophe selects the rate instead of the
-                        // concentration. The i-th entry of p is assumed to line up with the i-th
-                        // added column, which holds only when p lists names in the same order as
-                        // the reactants.
-                        bool isObs = p.Split(new char[]{','})[i].Trim().Contains("'") != false ? true : false;
+                        // A column name ending in an apostrophe selects the rate instead of the
+                        // concentration.
+                        bool isObs = dt.Columns[i + 1].ColumnName.Contains("'") != false ? true : false;
                         row[0] = formatDouble(OUTPUT[j].time, 3);
                         row[i + 1] = isObs ? formatDouble(OUTPUT[j].rate, 3) : formatDouble(OUTPUT[j].conc, 3);
                         i++;
