@@ -31,6 +31,10 @@ namespace tests
         static frmOptim Run(Schema schema, bool stop)
         {
             frmOptim form = new frmOptim(ref schema, ref schema.variant);
+            // The buttons change only on the window's own thread.
+            bool crossThread = false;
+            foreach (string button in new[] { "btnStop", "btnSave", "btnCancel" })
+                form.Controls[button].EnabledChanged += delegate { crossThread |= form.InvokeRequired; };
             form.Show();
             if (stop)
                 Ui.Press(form, "btnStop");
@@ -40,6 +44,7 @@ namespace tests
             Application.DoEvents();
             Assert.True(form.Controls["btnSave"].Enabled);
             Assert.False(form.Controls["btnStop"].Enabled);
+            Assert.False(crossThread);
             return form;
         }
 

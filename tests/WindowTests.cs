@@ -46,12 +46,12 @@ namespace tests
                 frmTable table = Ui.Owned<frmTable>(main);
                 TreeList tree = Ui.Field<TreeList>(table, "treeList1");
                 Assert.Equal(101, tree.Nodes.Count);
-                // Columns in visible order: D, C, B, A', A, time. d[A]/dt = -[A]([A] + 1), so [A](1) = 1 / (2e - 1).
-                Assert.Equal("-2,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(3)));
-                Assert.Equal("1,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(4)));
-                Assert.Equal("0,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(0)));
-                Assert.Equal("0,225", tree.Nodes[100].GetDisplayText(tree.GetColumnByVisibleIndex(4)));
-                Assert.Equal("1,225", tree.Nodes[100].GetDisplayText(tree.GetColumnByVisibleIndex(2)));
+                // Columns in visible order: time, A, A', B, C, D. d[A]/dt = -[A]([A] + 1), so [A](1) = 1 / (2e - 1).
+                Assert.Equal("-2,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(2)));
+                Assert.Equal("1,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(1)));
+                Assert.Equal("0,000", tree.Nodes[0].GetDisplayText(tree.GetColumnByVisibleIndex(5)));
+                Assert.Equal("0,225", tree.Nodes[100].GetDisplayText(tree.GetColumnByVisibleIndex(1)));
+                Assert.Equal("1,225", tree.Nodes[100].GetDisplayText(tree.GetColumnByVisibleIndex(3)));
 
                 DataGridView grid = Ui.All<DataGridView>(tree).First();
                 grid.ClearSelection();
@@ -60,14 +60,25 @@ namespace tests
                 table.CopySelectedToClipboard();
                 string[] lines = Clipboard.GetText().Split('\n').OrderBy(line => line).ToArray();
                 Assert.Equal(2, lines.Length);
-                Assert.StartsWith("0.000\t0.000\t2.000\t-2.000\t1.000\t0.000", lines[0]);
-                Assert.StartsWith("0.000\t0.775\t1.225\t-0.276\t0.225\t1.000", lines[1]);
+                Assert.StartsWith("0.000\t1.000\t-2.000\t2.000\t0.000\t0.000", lines[0]);
+                Assert.StartsWith("1.000\t0.225\t-0.276\t1.225\t0.775\t0.000", lines[1]);
 
                 form = SaveScheme(main, "A + B -> C");
                 Assert.Equal("A, B, C", Ui.Field<Control>(main, "txtP").Text);
                 ToolTip tip = Ui.Field<ToolTip>(form, "toolTipController1");
                 Assert.Equal("D, C -> D", tip.GetToolTip(form));
                 Assert.Equal("Утеряны следующие данные", tip.ToolTipTitle);
+
+                // Superscript and subscript keep braces, symbols and line breaks of the selection.
+                Ui.Click(form, "Изменить схему");
+                RichTextBox box = Ui.Field<RichTextBox>(form, "txtSchema");
+                box.Text = "A·{1} -> B\nB -> C";
+                foreach (string caption in new[] { "Super", "Нижний индекс" })
+                {
+                    box.Select(1, box.TextLength - 1);
+                    Ui.Click(form, caption);
+                    Assert.Equal("A·{1} -> B\nB -> C", box.Text);
+                }
             }
         }
 
@@ -91,9 +102,25 @@ namespace tests
                 form.txtTime.Text = "2";
                 form.ddl_time.SelectedIndex = 1;
                 Assert.Equal(120, variant.getTime());
+                // A time that is not a number is refused with a message when the unit changes.
+                form.txtTime.Text = "x";
+                EventHandler close = null;
+                close = delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (box == null)
+                        return;
+                    Application.Idle -= close;
+                    box.Close();
+                };
+                Application.Idle += close;
+                form.ddl_time.SelectedIndex = 2;
+                Assert.Equal(120, variant.getTime());
 
-                // The clock cell opens the TimePanel; points typed there with the unit М are kept.
-                variant.setData("A", "1|0 1,");
+                // The clock cell opens the TimePanel, also where the decimal separator is a comma;
+                // points typed there with the unit М are kept.
+                variant.setData("A", "1|0.5 1,");
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
                 form.LoadSchemaParameters();
                 form.listReactants.CurrentCell = form.listReactants.Rows[0].Cells[2];
                 EventHandler fill = null;
@@ -113,7 +140,8 @@ namespace tests
                 Application.Idle += fill;
                 typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(form.listReactants, new object[] { new DataGridViewCellEventArgs(2, 0) });
-                Assert.Equal("60|0 1,5 0.7,", variant.getData("A"));
+                System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                Assert.Equal("60|0.5 1,5 0.7,", variant.getData("A"));
                 Color shown = ((Bitmap)form.listReactants.Rows[0].Cells[2].Value).GetPixel(0, 0);
                 Assert.Equal(minikin.Properties.Resources.clock.GetPixel(0, 0), shown);
             }

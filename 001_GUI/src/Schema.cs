@@ -64,7 +64,8 @@ namespace GUI
         /// <summary>
         /// Copies as many values from p as treeElements has nodes, so p must hold at least that
         /// many. Invoke blocks until UpdForm has run on the form's thread. Returns false once
-        /// btnStop's Tag holds "1", true otherwise, and sets the buttons to match.
+        /// btnStop's Tag holds "1", true otherwise, and sets the buttons to match on the form's
+        /// thread.
         /// </summary>
         unsafe static public bool stModifyForm(int d, double e, double* p)
         {
@@ -76,17 +77,20 @@ namespace GUI
             UpdFormDelegate	del = new UpdFormDelegate(UpdForm);
             stForm.Invoke(del, new object[] { d, e, list });
             System.Threading.Thread.Sleep(10);
-            if (((SimpleButton)stForm.Controls["btnStop"]).Tag == (object)"1")
+            return (bool)stForm.Invoke((Func<bool>)delegate
             {
-                ((SimpleButton)stForm.Controls["btnStop"]).Enabled = false;
-                ((SimpleButton)stForm.Controls["btnSave"]).Enabled = true;
-                ((SimpleButton)stForm.Controls["btnCancel"]).Enabled = true;
-                return false;
-            }
-            ((SimpleButton)stForm.Controls["btnStop"]).Enabled = true;
-            ((SimpleButton)stForm.Controls["btnSave"]).Enabled = false;
-            ((SimpleButton)stForm.Controls["btnCancel"]).Enabled = false;
-            return true;
+                if (((SimpleButton)stForm.Controls["btnStop"]).Tag == (object)"1")
+                {
+                    ((SimpleButton)stForm.Controls["btnStop"]).Enabled = false;
+                    ((SimpleButton)stForm.Controls["btnSave"]).Enabled = true;
+                    ((SimpleButton)stForm.Controls["btnCancel"]).Enabled = true;
+                    return false;
+                }
+                ((SimpleButton)stForm.Controls["btnStop"]).Enabled = true;
+                ((SimpleButton)stForm.Controls["btnSave"]).Enabled = false;
+                ((SimpleButton)stForm.Controls["btnCancel"]).Enabled = false;
+                return true;
+            });
         }
         public static double formatDouble(double d, int dz)
         {

@@ -47,7 +47,7 @@ namespace kin
             }
         }
 
-        /// <summary>RTF of plain text, non-ASCII characters written \uN?.</summary>
+        /// <summary>RTF of plain text, line breaks written \par and non-ASCII characters \uN?.</summary>
         public static string GetRtfFrom(string text)
         {
             StringBuilder rtf = new StringBuilder("{\\rtf1 ");
@@ -55,6 +55,8 @@ namespace kin
             {
                 if (c == '\\' || c == '{' || c == '}')
                     rtf.Append('\\').Append(c);
+                else if (c == '\n')
+                    rtf.Append("\\par ");
                 else if (c > 127)
                     rtf.Append("\\u").Append((short)c).Append('?');
                 else

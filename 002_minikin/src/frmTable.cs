@@ -189,9 +189,8 @@ namespace minikin
                         tc.FieldName = p.Split(new char[] { ',' })[i].Trim();
                         tc.Name = p.Split(new char[] { ',' })[i].Trim();
                         tc.Visible = true;
-                        // Every species column is given visible index 0 in turn, which places the
-                        // later-added column before the earlier ones in the visible order.
-                        tc.VisibleIndex = 0;
+                        // Each species column is shown at the place of its data column, after time.
+                        tc.VisibleIndex = dt.Columns.Count - 1;
                         treeList1.Columns.AddRange(new TreeListColumn[] { tc });
                     }
 
@@ -272,8 +271,8 @@ namespace minikin
             // Columns are taken in visible order, so the copied text matches what is on screen;
             // hidden ID and ParentID sit at negative visible indexes and are not reached by valid
             // indices.
-            TreeListColumn[] columns = new TreeListColumn[treeList1.Columns.Count];
-            for (int i = 0; i < treeList1.Columns.Count; i++)
+            TreeListColumn[] columns = new TreeListColumn[treeList1.VisibleColumnCount];
+            for (int i = 0; i < treeList1.VisibleColumnCount; i++)
                 columns[i] = treeList1.GetColumnByVisibleIndex(i);
             foreach (TreeListNode node in treeList1.Selection)
                 result += GetNodeText(node, columns) + "\n";

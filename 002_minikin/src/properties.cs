@@ -282,7 +282,7 @@ namespace minikin
 						{
 							' '
 						});
-						double value = Convert.ToDouble(pair[0]);
+						double value = Convert.ToDouble(pair[0], System.Globalization.CultureInfo.InvariantCulture);
 						this.TIMEPANEL.treeExpList.AppendNode(new object[]
 						{
 							value,
@@ -297,6 +297,7 @@ namespace minikin
 					""
 				}, -1);
 				this.TIMEPANEL.ShowDialog();
+				this.TIMEPANEL.Dispose();
 				// Data is re-read after the modal panel closes, since the panel may have changed
 				// it; the icon turns coloured only if the point list after '|' is non-empty.
 				string[] array5 = this.VARIANT.getData(dataGridView.Rows[e.RowIndex].Cells[0].Value.ToString()).Split(new char[]
@@ -362,16 +363,16 @@ namespace minikin
 			this.SCHEMA.time_unit = this.ddl_time.SelectedIndex;
 			double num = (this.SCHEMA.time_unit == 0) ? 1.0 : ((this.SCHEMA.time_unit == 1) ? 60.0 : 3600.0);
 			double time = 0.0;
-			this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + this.txtTime.Text + "}");
-			time = this.VARIANT.getTime();
-			time *= num;
 			try
 			{
+				this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + this.txtTime.Text + "}");
+				time = this.VARIANT.getTime();
+				time *= num;
 				this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + time.ToString() + "}");
 			}
-			catch
+			catch (Exception ex)
 			{
-				MessageBox.Show(time.ToString());
+				DevExpress.XtraEditors.XtraMessageBox.Show(ex.Message);
 			}
 			this.tab.Focus();
 		}

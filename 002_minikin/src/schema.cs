@@ -570,8 +570,8 @@ namespace minikin
 					}
 				}
 				// The selection is replaced with a bare RTF group holding only bold, italic and
-				// the script flag. SelectedText is plain text, so any other formatting in the
-				// selection is not carried over.
+				// the script flag. SelectedText is plain text, written as RTF by GetRtfFrom, so any
+				// other formatting in the selection is not carried over.
 				string text = "{\\rtf1 ";
 				if (flag)
 				{
@@ -582,7 +582,7 @@ namespace minikin
 					text += "\\i";
 				}
 				text += "\\super ";
-				text = text + this.txtSchema.SelectedText + "}";
+				text = text + Tools.GetRtfFrom(this.txtSchema.SelectedText).Substring("{\\rtf1 ".Length);
 				this.txtSchema.SelectedRtf = text;
 				// After SelectedRtf is set, the caret sits at the end of the inserted text, so
 				// stepping back by the old length reselects it. For example, a selection at 10 of
@@ -627,7 +627,7 @@ namespace minikin
 			// \nosupersub switches off both superscript and subscript, so this branch returns the
 			// text to the baseline whichever one it had.
 			text2 += "\\nosupersub ";
-			text2 = text2 + this.txtSchema.SelectedText + "}";
+			text2 = text2 + Tools.GetRtfFrom(this.txtSchema.SelectedText).Substring("{\\rtf1 ".Length);
 			this.txtSchema.SelectedRtf = text2;
 			this.txtSchema.Select(this.txtSchema.SelectionStart - selectedText2.Length, selectedText2.Length);
 		}
@@ -674,7 +674,7 @@ namespace minikin
 					text += "\\i";
 				}
 				text += "\\sub ";
-				text = text + this.txtSchema.SelectedText + "}";
+				text = text + Tools.GetRtfFrom(this.txtSchema.SelectedText).Substring("{\\rtf1 ".Length);
 				this.txtSchema.SelectedRtf = text;
 				this.txtSchema.Select(this.txtSchema.SelectionStart - selectedText.Length, selectedText.Length);
 				return;
@@ -714,7 +714,7 @@ namespace minikin
 				text2 += "\\i";
 			}
 			text2 += "\\nosupersub ";
-			text2 = text2 + this.txtSchema.SelectedText + "}";
+			text2 = text2 + Tools.GetRtfFrom(this.txtSchema.SelectedText).Substring("{\\rtf1 ".Length);
 			this.txtSchema.SelectedRtf = text2;
 			this.txtSchema.Select(this.txtSchema.SelectionStart - selectedText2.Length, selectedText2.Length);
 		}

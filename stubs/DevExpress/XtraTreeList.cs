@@ -101,6 +101,8 @@ namespace DevExpress.XtraTreeList
             return node;
         }
 
+        public int VisibleColumnCount => visible.Count;
+
         public TreeListColumn GetColumnByVisibleIndex(int index) => index >= 0 && index < visible.Count ? visible[index] : null;
 
         public void BeginInit() { initializing = true; }
