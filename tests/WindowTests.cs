@@ -120,6 +120,7 @@ namespace tests
                 // The clock cell opens the TimePanel, also where the decimal separator is a comma;
                 // points typed there with the unit М are kept.
                 variant.setData("A", "1|0.5 1,");
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
                 form.LoadSchemaParameters();
                 form.listReactants.CurrentCell = form.listReactants.Rows[0].Cells[2];
@@ -140,7 +141,7 @@ namespace tests
                 Application.Idle += fill;
                 typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(form.listReactants, new object[] { new DataGridViewCellEventArgs(2, 0) });
-                System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
                 Assert.Equal("60|0.5 1,5 0.7,", variant.getData("A"));
                 Color shown = ((Bitmap)form.listReactants.Rows[0].Cells[2].Value).GetPixel(0, 0);
                 Assert.Equal(minikin.Properties.Resources.clock.GetPixel(0, 0), shown);
