@@ -1,4 +1,4 @@
-// kin.cpp: the native kinetics core (DESIGN §2, §4-§6): scheme parsing, values by name,
+// kin.cpp: the native kinetics core: scheme parsing, values by name,
 // mass-action calculation (Dormand-Prince 5(4)) and Nelder-Mead fitting, exported as extern "C".
 #include <algorithm>
 #include <charconv>
@@ -22,7 +22,7 @@ struct Schema;
 struct Variant {
     Schema* s;
     std::map<str, Expression> vals;  // reactant → [X]0, reaction → k, "time" → seconds
-    std::map<str, str> data;         // reactant → experimental data (§4)
+    std::map<str, str> data;         // reactant → experimental data
     std::set<str> fixed;             // reactants held constant
 };
 
@@ -202,22 +202,22 @@ using namespace KIN;
 
 extern "C" {
 
-void km(std::vector<double>* v, int del) {
+void VectorDestroy(std::vector<double>* v, int del) {
     if (del & 1) delete v;
     else v->~vector();
 }
-void ln(std::vector<double>* v) { v->clear(); }
-unsigned ll(std::vector<double>* v) { return unsigned(v->size()); }
-double* lm(std::vector<double>* v, unsigned i) { return v->data() + i; }
+void VectorClear(std::vector<double>* v) { v->clear(); }
+unsigned VectorSize(std::vector<double>* v) { return unsigned(v->size()); }
+double* VectorAt(std::vector<double>* v, unsigned i) { return v->data() + i; }
 
-Schema* ja() { return new Schema; }
-void jz(Schema* s, int del) {
+Schema* SchemaNew() { return new Schema; }
+void SchemaDestroy(Schema* s, int del) {
     if (del & 1) delete s;
     else s->~Schema();
 }
-Status* ji(Schema* s) { return &s->st; }
+Status* SchemaGetStatus(Schema* s) { return &s->st; }
 
-const char16_t* aax(Status* st, bool plain) {
+const char16_t* StatusGetText(Status* st, bool plain) {
     if (plain) return st->text.c_str();
     st->rtf = u"{\\rtf1 ";
     for (char16_t c : st->text) {
@@ -229,7 +229,7 @@ const char16_t* aax(Status* st, bool plain) {
     return st->rtf.c_str();
 }
 
-bool jb(Schema* s, const char16_t* text) {
+bool SchemaSetText(Schema* s, const char16_t* text) {
     str t = text ? text : u"";
     std::vector<str> names;
     std::vector<Reaction> rs;
@@ -262,15 +262,15 @@ bool jb(Schema* s, const char16_t* text) {
     return true;
 }
 
-int jc(Schema* s, int kind) { return kind == 0 ? int(s->names.size()) : kind == 1 ? int(s->rs.size()) : 0; }
+int SchemaCount(Schema* s, int kind) { return kind == 0 ? int(s->names.size()) : kind == 1 ? int(s->rs.size()) : 0; }
 
-const char16_t* jd(Schema* s, int kind, int i) {
+const char16_t* SchemaGetName(Schema* s, int kind, int i) {
     if (kind == 0 && i >= 0 && i < int(s->names.size())) return s->names[i].c_str();
     if (kind == 1 && i >= 0 && i < int(s->rs.size())) return s->rs[i].name.c_str();
     return u"";
 }
 
-int je(Schema* s, const char16_t* reaction) {
+int SchemaGetOrder(Schema* s, const char16_t* reaction) {
     for (auto& r : s->rs)
         if (r.name == reaction) {
             int o = 0;
@@ -280,36 +280,36 @@ int je(Schema* s, const char16_t* reaction) {
     return 0;
 }
 
-Variant* za(Schema* s) {
+Variant* VariantNew(Schema* s) {
     s->vs.emplace_back(new Variant{s, {}, {}, {}});
     return s->vs.back().get();
 }
-Expression* zq(Variant* v) { return &v->vals[u"time"]; }
-double zv(Expression* e) { return e->v; }
-Expression* zb(Variant* v, const char16_t* name) { return v->s->holds(name) ? &v->vals[name] : nullptr; }
+Expression* VariantGetTime(Variant* v) { return &v->vals[u"time"]; }
+double ExpressionGetValue(Expression* e) { return e->v; }
+Expression* VariantGetValue(Variant* v, const char16_t* name) { return v->s->holds(name) ? &v->vals[name] : nullptr; }
 
-bool zc(Variant* v, const char16_t* name, const char16_t* text) {
+bool VariantSetValue(Variant* v, const char16_t* name, const char16_t* text) {
     double x;
     if (!v->s->holds(name) || !parseNum(text, x)) return false;
     v->vals[name].v = x;
     return true;
 }
 
-const char16_t* zd(Variant* v, const char16_t* name) {
+const char16_t* VariantGetData(Variant* v, const char16_t* name) {
     auto it = v->data.find(name);
     return it == v->data.end() ? u"" : it->second.c_str();
 }
-void ze(Variant* v, const char16_t* name, const char16_t* data) {
+void VariantSetData(Variant* v, const char16_t* name, const char16_t* data) {
     if (v->s->isReactant(name)) v->data[name] = data ? data : u"";
 }
-bool zf(Variant* v, const char16_t* name) { return v->fixed.count(name) > 0; }
-void zg(Variant* v, const char16_t* name, bool constant) {
+bool VariantGetConstant(Variant* v, const char16_t* name) { return v->fixed.count(name) > 0; }
+void VariantSetConstant(Variant* v, const char16_t* name, bool constant) {
     if (!v->s->isReactant(name)) return;
     if (constant) v->fixed.insert(name);
     else v->fixed.erase(name);
 }
 
-std::vector<double>* jf(Schema* s, Variant* v) {
+std::vector<double>* SchemaCalculate(Schema* s, Variant* v) {
     auto* out = new std::vector<double>;
     if (s->rs.empty()) {
         say(s, u"Схема не содержит реакций");
@@ -334,7 +334,7 @@ std::vector<double>* jf(Schema* s, Variant* v) {
     return out;
 }
 
-void jg(Schema* s, Variant* v, bool (*step)(int, double, double*)) {
+void SchemaOptimize(Schema* s, Variant* v, bool (*step)(int, double, double*)) {
     if (s->rs.empty()) return say(s, u"Схема не содержит реакций");
     std::vector<Point> pts;
     for (size_t i = 0; i < s->names.size(); i++) {

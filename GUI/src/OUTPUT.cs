@@ -11,14 +11,14 @@ namespace GUI
     /// </summary>
     public class OUTPUT:IDisposable
     {
-        unsafe public KIN.std.f* stdvector;
+        unsafe public KIN.std.vector* stdvector;
 
         #region ===== Private Methods
         private unsafe void Dispose_(bool disposing)
         {
             // The vector is released only when stdvector has been set.
             if (this.stdvector != null)
-            Module1.km(this.stdvector, 1);
+            Core.VectorDestroy(this.stdvector, 1);
         }
         #endregion
 
@@ -28,19 +28,19 @@ namespace GUI
         /// </summary>
         unsafe public void clear()
         {
-            Module1.ln(this.stdvector);
+            Core.VectorClear(this.stdvector);
         }
         unsafe public int size()
         {
             // The native count is narrowed to int.
-            int s = (int)Module1.ll(this.stdvector);
+            int s = (int)Core.VectorSize(this.stdvector);
             return s;
         }
         unsafe public double op_Subscript(int index)
         {
             // The index goes to native code as uint with no range check here, so keep it in
             // 0..size()-1. A negative index wraps to a large value.
-            double val = *Module1.lm(this.stdvector, (uint)index);
+            double val = *Core.VectorAt(this.stdvector, (uint)index);
             return val;
         }
         #endregion

@@ -18,7 +18,7 @@ namespace GUI
 
         unsafe public Schema()
         {
-            this.pSchema = Module1.ja();
+            this.pSchema = Core.SchemaNew();
             this.text = "";
         }
 
@@ -31,20 +31,20 @@ namespace GUI
         unsafe public void setText(string rtf)
         {
             this.text = rtf;
-            Module1.jb(this.pSchema, Tools.GetTextFrom(rtf));
+            Core.SchemaSetText(this.pSchema, Tools.GetTextFrom(rtf));
         }
 
         /// <summary>"" when the text parses, else the error message.</summary>
         unsafe public static string CheckSyntax(string rtf)
         {
-            KIN.Schema* schema = Module1.ja();
+            KIN.Schema* schema = Core.SchemaNew();
             try
             {
-                return Module1.jb(schema, Tools.GetTextFrom(rtf)) ? "" : new string(Module1.aax(Module1.ji(schema), true));
+                return Core.SchemaSetText(schema, Tools.GetTextFrom(rtf)) ? "" : new string(Core.StatusGetText(Core.SchemaGetStatus(schema), true));
             }
             finally
             {
-                Module1.jz(schema, 1);
+                Core.SchemaDestroy(schema, 1);
             }
         }
 
@@ -61,22 +61,22 @@ namespace GUI
         unsafe private void GetNames(int kind, List<CItem> list)
         {
             list.Clear();
-            for (int i = 0; i < Module1.jc(this.pSchema, kind); i++)
+            for (int i = 0; i < Core.SchemaCount(this.pSchema, kind); i++)
             {
-                string name = new string(Module1.jd(this.pSchema, kind, i));
+                string name = new string(Core.SchemaGetName(this.pSchema, kind, i));
                 list.Add(new CItem(Tools.GetRtfFrom(name), name, false));
             }
         }
 
         unsafe public int getRCOrder(string name)
         {
-            return Module1.je(this.pSchema, Variant.Plain(name));
+            return Core.SchemaGetOrder(this.pSchema, Variant.Plain(name));
         }
 
         unsafe public OUTPUT Calculate(Variant variant)
         {
             OUTPUT output = new OUTPUT();
-            output.stdvector = Module1.jf(this.pSchema, variant.pVariant);
+            output.stdvector = Core.SchemaCalculate(this.pSchema, variant.pVariant);
             return output;
         }
 
@@ -86,7 +86,7 @@ namespace GUI
         unsafe public void startOptimize()
         {
             step = new StepCallback(stModifyForm);
-            Module1.jg(this.pSchema, this.variant.pVariant, step);
+            Core.SchemaOptimize(this.pSchema, this.variant.pVariant, step);
             stForm.Invoke((MethodInvoker)delegate
             {
                 stForm.Controls["btnSave"].Enabled = true;

@@ -105,7 +105,7 @@ namespace GUI
             // The native schema is released only when pSchema has been set.
             if (pSchema != null)
             {
-                Module1.jz(this.pSchema, 1);
+                Core.SchemaDestroy(this.pSchema, 1);
             }
             
         }
@@ -125,7 +125,7 @@ namespace GUI
         {
             get
             {
-                string s=new string(Module1.aax((KIN.Status*)Module1.ji(this.pSchema), true));
+                string s=new string(Core.StatusGetText((KIN.Status*)Core.SchemaGetStatus(this.pSchema), true));
                 return s;
             }
         }

@@ -22,7 +22,7 @@ namespace GUI
         unsafe public Variant(Schema schema)
         {
             this.schema = schema;
-            this.pVariant = Module1.za(schema.pSchema);
+            this.pVariant = Core.VariantNew(schema.pSchema);
             schema.variant = this;
         }
 
@@ -55,17 +55,17 @@ namespace GUI
         {
             double t;
             // Time is read through the native expression on every call and never cached.
-            KIN.Expression* texp = Module1.zq(this.pVariant);
-            t = Module1.zv(texp); 
+            KIN.Expression* texp = Core.VariantGetTime(this.pVariant);
+            t = Core.ExpressionGetValue(texp); 
             return t;
         }
         /// <summary>The initial concentration of a reactant as text, RTF unless plain.</summary>
         unsafe public string getCurConc(string name, bool plain)
         {
-            KIN.Expression* e = Module1.zb(this.pVariant, Plain(name));
+            KIN.Expression* e = Core.VariantGetValue(this.pVariant, Plain(name));
             if (e == null)
                 throw new ArgumentException(Plain(name));
-            string s = Module1.zv(e).ToString(CultureInfo.InvariantCulture);
+            string s = Core.ExpressionGetValue(e).ToString(CultureInfo.InvariantCulture);
             return plain ? s : Tools.GetRtfFrom(s);
         }
         /// <summary>The rate constant of a reaction as text, RTF unless plain.</summary>
@@ -76,7 +76,7 @@ namespace GUI
         /// <summary>Sets an initial concentration, a rate constant or the time (RTF name and value).</summary>
         unsafe public void setValue(string name, string value)
         {
-            if (!Module1.zc(this.pVariant, Plain(name), Plain(value)))
+            if (!Core.VariantSetValue(this.pVariant, Plain(name), Plain(value)))
                 throw new Exception("Неверное значение «" + Plain(value) + "» для «" + Plain(name) + "»");
         }
         /// <summary>Whether the reactant at this index of GetReactantNames is held constant.</summary>
@@ -84,20 +84,20 @@ namespace GUI
         {
             List<CItem> list = new List<CItem>();
             this.schema.GetReactantNames(ref list);
-            return Module1.zf(this.pVariant, list[index].XMLName);
+            return Core.VariantGetConstant(this.pVariant, list[index].XMLName);
         }
         unsafe public void setConstraint(string name, bool constant)
         {
-            Module1.zg(this.pVariant, Plain(name), constant);
+            Core.VariantSetConstant(this.pVariant, Plain(name), constant);
         }
         /// <summary>The reactant's experimental data, "scale|t v, t v, ...", "" when none.</summary>
         unsafe public string getData(string name)
         {
-            return new string(Module1.zd(this.pVariant, Plain(name)));
+            return new string(Core.VariantGetData(this.pVariant, Plain(name)));
         }
         unsafe public void setData(string name, string data)
         {
-            Module1.ze(this.pVariant, Plain(name), data);
+            Core.VariantSetData(this.pVariant, Plain(name), data);
         }
         internal static string Plain(string rtf)
         {
