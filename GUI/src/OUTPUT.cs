@@ -33,15 +33,13 @@ namespace GUI
         unsafe public int size()
         {
             // The native count is narrowed to int.
-            int s = (int)Core.VectorSize(this.stdvector);
-            return s;
+            return (int)Core.VectorSize(this.stdvector);
         }
         unsafe public double op_Subscript(int index)
         {
             // The index goes to native code as uint with no range check here, so keep it in
             // 0..size()-1. A negative index wraps to a large value.
-            double val = *Core.VectorAt(this.stdvector, (uint)index);
-            return val;
+            return *Core.VectorAt(this.stdvector, (uint)index);
         }
         #endregion
         #region IDisposable Members

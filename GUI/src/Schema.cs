@@ -69,8 +69,7 @@ namespace GUI
         /// </summary>
         unsafe static public bool stModifyForm(int d, double e, double* p)
         {
-            List<double> list = null;
-            list = new List<double>();
+            List<double> list = new List<double>();
             for (int i = 0; i < ((TreeList)stForm.Controls["treeElements"]).Nodes.Count; i++)
                 list.Add(p[i]);
 
@@ -79,16 +78,16 @@ namespace GUI
             System.Threading.Thread.Sleep(10);
             return (bool)stForm.Invoke((Func<bool>)delegate
             {
-                if (((SimpleButton)stForm.Controls["btnStop"]).Tag == (object)"1")
+                if (stForm.Controls["btnStop"].Tag == (object)"1")
                 {
-                    ((SimpleButton)stForm.Controls["btnStop"]).Enabled = false;
-                    ((SimpleButton)stForm.Controls["btnSave"]).Enabled = true;
-                    ((SimpleButton)stForm.Controls["btnCancel"]).Enabled = true;
+                    stForm.Controls["btnStop"].Enabled = false;
+                    stForm.Controls["btnSave"].Enabled = true;
+                    stForm.Controls["btnCancel"].Enabled = true;
                     return false;
                 }
-                ((SimpleButton)stForm.Controls["btnStop"]).Enabled = true;
-                ((SimpleButton)stForm.Controls["btnSave"]).Enabled = false;
-                ((SimpleButton)stForm.Controls["btnCancel"]).Enabled = false;
+                stForm.Controls["btnStop"].Enabled = true;
+                stForm.Controls["btnSave"].Enabled = false;
+                stForm.Controls["btnCancel"].Enabled = false;
                 return true;
             });
         }
@@ -96,9 +95,8 @@ namespace GUI
         {
             // Rounds d to dz decimal places, e.g. 3.14159 with dz=2 gives Round(314.159)/100 =
             // 3.14. Math.Round rounds halves to even, so 0.125 gives 0.12.
-            double p, s = Math.Pow(10, dz);
-            p = Math.Round(d * s) / s;
-            return p;
+            double s = Math.Pow(10, dz);
+            return Math.Round(d * s) / s;
         }
         private unsafe void Dispose_(bool disposing)
         {
@@ -125,8 +123,7 @@ namespace GUI
         {
             get
             {
-                string s=new string(Core.StatusGetText((KIN.Status*)Core.SchemaGetStatus(this.pSchema), true));
-                return s;
+                return new string(Core.StatusGetText(Core.SchemaGetStatus(this.pSchema), true));
             }
         }
         #endregion

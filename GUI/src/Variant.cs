@@ -53,11 +53,8 @@ namespace GUI
         }
         unsafe public double getTime()
         {
-            double t;
             // Time is read through the native expression on every call and never cached.
-            KIN.Expression* texp = Core.VariantGetTime(this.pVariant);
-            t = Core.ExpressionGetValue(texp); 
-            return t;
+            return Core.ExpressionGetValue(Core.VariantGetTime(this.pVariant));
         }
         /// <summary>The initial concentration of a reactant as text, RTF unless plain.</summary>
         unsafe public string getCurConc(string name, bool plain)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Windows.Forms;
 using kin;
 using DevExpress.XtraEditors;
@@ -83,7 +82,7 @@ namespace minikin
                     {
                         // A column name ending in an apostrophe selects the rate instead of the
                         // concentration.
-                        bool isObs = dt.Columns[i + 1].ColumnName.Contains("'") != false ? true : false;
+                        bool isObs = dt.Columns[i + 1].ColumnName.Contains("'");
                         row[0] = formatDouble(OUTPUT[j].time, 3);
                         row[i + 1] = isObs ? formatDouble(OUTPUT[j].rate, 3) : formatDouble(OUTPUT[j].conc, 3);
                         i++;
@@ -248,7 +247,6 @@ namespace minikin
                 case Keys.C | Keys.Control:
                     // The key combination is consumed here (returns true), so the grid never
                     // handles Ctrl+C itself.
-                    using (MemoryStream memoryEmf = new MemoryStream())
                     try 
                     {
                         CopySelectedToClipboard();
