@@ -69,9 +69,9 @@ namespace minikin
 			}
 			List<CItem> list = new List<CItem>();
 			this.SCHEMA.GetReactantNames(ref list);
-			// Constraint flags are read by position, so num must advance only for rows actually
+			// Constraint flags are read by position, so index must advance only for rows actually
 			// added; a failed reactant shifts no index.
-			int num = 0;
+			int index = 0;
 			foreach (CItem cItem in list)
 			{
 				try
@@ -85,7 +85,7 @@ namespace minikin
 							cItem.Name,
 							this.VARIANT.getCurConc(cItem.Name, false),
 							Resources.clock_gray,
-							this.VARIANT.isConstraint(num)
+							this.VARIANT.isConstraint(index)
 						});
 					}
 					else
@@ -95,10 +95,10 @@ namespace minikin
 							cItem.Name,
 							this.VARIANT.getCurConc(cItem.Name, false),
 							Resources.clock,
-							this.VARIANT.isConstraint(num)
+							this.VARIANT.isConstraint(index)
 						});
 					}
-					num++;
+					index++;
 				}
 				catch
 				{
@@ -108,11 +108,11 @@ namespace minikin
 			this.SCHEMA.GetReactionNames(ref list);
 			foreach (CItem cItem in list)
 			{
-				int rCOrder = this.SCHEMA.getRCOrder(cItem.Name);
+				int order = this.SCHEMA.getRCOrder(cItem.Name);
 				string format = "";
 				// Unit text for the rate constant follows reaction order; any order other than 1,
 				// 2 or 3 gets an empty unit cell.
-				switch (rCOrder)
+				switch (order)
 				{
 				case 1:
 					format = "{\\rtf1 1/\\u1089;}";
@@ -244,23 +244,22 @@ namespace minikin
 			{
 				DataGridView dataGridView = (DataGridView)sender;
 				DataGridViewImageCell dataGridViewImageCell = (DataGridViewImageCell)dataGridView.Rows[e.RowIndex].Cells[2];
-				int num = this.ddl_time.SelectedIndex;
-				this.TIMEPANEL = new TimePanel(ref this.VARIANT, ref this.listReactants, num);
+				this.TIMEPANEL = new TimePanel(ref this.VARIANT, ref this.listReactants, this.ddl_time.SelectedIndex);
 				this.TIMEPANEL.treeExpList.Nodes.Clear();
 				// Stored data is "scale|t v, t v, ..."; the scale selects the TimePanel unit: 60
 				// for minutes, 3600 for hours, anything else seconds. With no '|' the whole string
 				// is treated as the point list.
-				string[] array = this.VARIANT.getData(this.listReactants.Rows[e.RowIndex].Cells[0].Value.ToString()).Trim().Split(new char[]
+				string[] data = this.VARIANT.getData(this.listReactants.Rows[e.RowIndex].Cells[0].Value.ToString()).Trim().Split(new char[]
 				{
 					'|'
 				});
-				string text = array[0];
-				string text2 = (array.Length > 1) ? array[1] : array[0];
-				if (text == "60")
+				string scale = data[0];
+				string pointText = (data.Length > 1) ? data[1] : data[0];
+				if (scale == "60")
 				{
 					this.TIMEPANEL.ddl_time.SelectedIndex = 1;
 				}
-				else if (text == "3600")
+				else if (scale == "3600")
 				{
 					this.TIMEPANEL.ddl_time.SelectedIndex = 2;
 				}
@@ -270,9 +269,9 @@ namespace minikin
 				}
 				// Points are comma-terminated, so the last split piece is skipped. Example: "0
 				// 1.5,10 0.8," gives two points.
-				if (text2.Length > 1)
+				if (pointText.Length > 1)
 				{
-					string[] points = text2.Split(new char[]
+					string[] points = pointText.Split(new char[]
 					{
 						','
 					});
@@ -300,11 +299,11 @@ namespace minikin
 				this.TIMEPANEL.Dispose();
 				// Data is re-read after the modal panel closes, since the panel may have changed
 				// it; the icon turns coloured only if the point list after '|' is non-empty.
-				string[] array5 = this.VARIANT.getData(dataGridView.Rows[e.RowIndex].Cells[0].Value.ToString()).Split(new char[]
+				string[] newData = this.VARIANT.getData(dataGridView.Rows[e.RowIndex].Cells[0].Value.ToString()).Split(new char[]
 				{
 					'|'
 				});
-				dataGridViewImageCell.Value = ((array5.Length > 1 && array5[1].Length > 0) ? Resources.clock : Resources.clock_gray);
+				dataGridViewImageCell.Value = ((newData.Length > 1 && newData[1].Length > 0) ? Resources.clock : Resources.clock_gray);
 				return;
 			}
 			if (e.ColumnIndex == 3)
@@ -329,13 +328,13 @@ namespace minikin
 			{
 				try
 				{
-					double num = (this.SCHEMA.time_unit == 0) ? 1.0 : ((this.SCHEMA.time_unit == 1) ? 60.0 : 3600.0);
+					double unit = (this.SCHEMA.time_unit == 0) ? 1.0 : ((this.SCHEMA.time_unit == 1) ? 60.0 : 3600.0);
 					double time = 0.0;
 					// Text is stored first so the Variant parses it, then read back and multiplied
 					// into seconds. Example: "5" in minutes becomes 300.
 					this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + this.txtTime.Text + "}");
 					time = this.VARIANT.getTime();
-					time *= num;
+					time *= unit;
 					this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + time.ToString() + "}");
 				}
 				catch (Exception ex)
@@ -361,13 +360,13 @@ namespace minikin
 			// Changing the unit reinterprets the number already in the box in the new unit; the
 			// box text is not converted.
 			this.SCHEMA.time_unit = this.ddl_time.SelectedIndex;
-			double num = (this.SCHEMA.time_unit == 0) ? 1.0 : ((this.SCHEMA.time_unit == 1) ? 60.0 : 3600.0);
+			double unit = (this.SCHEMA.time_unit == 0) ? 1.0 : ((this.SCHEMA.time_unit == 1) ? 60.0 : 3600.0);
 			double time = 0.0;
 			try
 			{
 				this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + this.txtTime.Text + "}");
 				time = this.VARIANT.getTime();
-				time *= num;
+				time *= unit;
 				this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + time.ToString() + "}");
 			}
 			catch (Exception ex)
@@ -391,11 +390,11 @@ namespace minikin
 			this.txtTime.BackColor = Color.FromArgb(243, 248, 255);
 			try
 			{
-				double num = (this.SCHEMA.time_unit == 0) ? 1.0 : ((this.SCHEMA.time_unit == 1) ? 60.0 : 3600.0);
+				double unit = (this.SCHEMA.time_unit == 0) ? 1.0 : ((this.SCHEMA.time_unit == 1) ? 60.0 : 3600.0);
 				double time = 0.0;
 				this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + this.txtTime.Text + "}");
 				time = this.VARIANT.getTime();
-				time *= num;
+				time *= unit;
 				this.VARIANT.setValue("{\\rtf1 time }", "{\\rtf1 " + time.ToString() + "}");
 			}
 			catch (Exception ex)

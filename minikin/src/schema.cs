@@ -194,7 +194,7 @@ namespace minikin
             this.cmdArrow.Size = new Size(30, 30);
             this.cmdArrow.TabIndex = 0;
             this.cmdArrow.Text = "→";
-            this.cmdArrow.Click += new EventHandler(this.simpleButton1_Click);
+            this.cmdArrow.Click += new EventHandler(this.cmdArrow_Click);
             this.barManager1.Bars.AddRange(new DevExpress.XtraBars.Bar[]
 			{
 				this.bar1
@@ -420,8 +420,8 @@ namespace minikin
 						// CheckSyntax returns an empty string when the text is accepted. A message
 						// or an exception returns early, which keeps edit mode and isUpdated so
 						// the user can correct the text.
-						string text = GUI.Schema.CheckSyntax(this.txtSchema.Rtf);
-						if (text.Length == 0)
+						string error = GUI.Schema.CheckSyntax(this.txtSchema.Rtf);
+						if (error.Length == 0)
 						{
 							this.SCHEMA.setText(this.txtSchema.Rtf);
 							this.first_time = false;
@@ -429,7 +429,7 @@ namespace minikin
 						}
 						else
 						{
-							XtraMessageBox.Show(text);
+							XtraMessageBox.Show(error);
 							return;
 						}
 					}
@@ -443,21 +443,21 @@ namespace minikin
 				{
 					try
 					{
-						string text2 = GUI.Schema.CheckSyntax(this.txtSchema.Rtf);
-						if (text2.Length == 0)
+						string error = GUI.Schema.CheckSyntax(this.txtSchema.Rtf);
+						if (error.Length == 0)
 						{
 							this.SCHEMA.setText(this.txtSchema.Rtf);
 							this.ChangeSchemaEvent(this);
 						}
 						else
 						{
-							XtraMessageBox.Show(text2);
+							XtraMessageBox.Show(error);
 							return;
 						}
 					}
-					catch (System.Exception ex2)
+					catch (System.Exception ex)
 					{
-						XtraMessageBox.Show(ex2.Message);
+						XtraMessageBox.Show(ex.Message);
 						return;
 					}
 				}
@@ -543,29 +543,29 @@ namespace minikin
 			{
 				string selectedText = this.txtSchema.SelectedText;
 				string selectedRtf = this.txtSchema.SelectedRtf;
-				string[] array = new string[]
+				string[] words = new string[]
 				{
 					"\\b",
 					"\\i",
 					"\\super",
 					"\\sub"
 				};
-				bool flag = false;
-				bool flag2 = false;
-				for (int i = 0; i < array.Length; i++)
+				bool bold = false;
+				bool italic = false;
+				for (int i = 0; i < words.Length; i++)
 				{
 					// A control word only counts when a backslash or space follows it, so longer
 					// words that begin with the same letters do not match. Bold or italic found
 					// anywhere in the selection is carried over to the whole selection.
-					if ((array[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b "))) || (array[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i "))))
+					if ((words[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b "))) || (words[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i "))))
 					{
-						if (array[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b ")))
+						if (words[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b ")))
 						{
-							flag = true;
+							bold = true;
 						}
-						if (array[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i ")))
+						if (words[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i ")))
 						{
-							flag2 = true;
+							italic = true;
 						}
 					}
 				}
@@ -573,11 +573,11 @@ namespace minikin
 				// the script flag. SelectedText is plain text, written as RTF by GetRtfFrom, so any
 				// other formatting in the selection is not carried over.
 				string text = "{\\rtf1 ";
-				if (flag)
+				if (bold)
 				{
 					text += "\\b";
 				}
-				if (flag2)
+				if (italic)
 				{
 					text += "\\i";
 				}
@@ -592,35 +592,35 @@ namespace minikin
 			}
 			string selectedText2 = this.txtSchema.SelectedText;
 			string selectedRtf2 = this.txtSchema.SelectedRtf;
-			string[] array2 = new string[]
+			string[] words2 = new string[]
 			{
 				"\\b",
 				"\\i",
 				"\\super",
 				"\\sub"
 			};
-			bool flag3 = false;
-			bool flag4 = false;
-			for (int j = 0; j < array2.Length; j++)
+			bool bold2 = false;
+			bool italic2 = false;
+			for (int j = 0; j < words2.Length; j++)
 			{
-				if ((array2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b "))) || (array2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i "))))
+				if ((words2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b "))) || (words2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i "))))
 				{
-					if (array2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b ")))
+					if (words2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b ")))
 					{
-						flag3 = true;
+						bold2 = true;
 					}
-					if (array2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i ")))
+					if (words2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i ")))
 					{
-						flag4 = true;
+						italic2 = true;
 					}
 				}
 			}
 			string text2 = "{\\rtf1 ";
-			if (flag3)
+			if (bold2)
 			{
 				text2 += "\\b";
 			}
-			if (flag4)
+			if (italic2)
 			{
 				text2 += "\\i";
 			}
@@ -641,35 +641,35 @@ namespace minikin
 			{
 				string selectedText = this.txtSchema.SelectedText;
 				string selectedRtf = this.txtSchema.SelectedRtf;
-				string[] array = new string[]
+				string[] words = new string[]
 				{
 					"\\b",
 					"\\i",
 					"\\super",
 					"\\sub"
 				};
-				bool flag = false;
-				bool flag2 = false;
-				for (int i = 0; i < array.Length; i++)
+				bool bold = false;
+				bool italic = false;
+				for (int i = 0; i < words.Length; i++)
 				{
-					if ((array[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b "))) || (array[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i "))))
+					if ((words[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b "))) || (words[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i "))))
 					{
-						if (array[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b ")))
+						if (words[i] == "\\b" && (selectedRtf.Contains("\\b\\") || selectedRtf.Contains("\\b ")))
 						{
-							flag = true;
+							bold = true;
 						}
-						if (array[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i ")))
+						if (words[i] == "\\i" && (selectedRtf.Contains("\\i\\") || selectedRtf.Contains("\\i ")))
 						{
-							flag2 = true;
+							italic = true;
 						}
 					}
 				}
 				string text = "{\\rtf1 ";
-				if (flag)
+				if (bold)
 				{
 					text += "\\b";
 				}
-				if (flag2)
+				if (italic)
 				{
 					text += "\\i";
 				}
@@ -681,35 +681,35 @@ namespace minikin
 			}
 			string selectedText2 = this.txtSchema.SelectedText;
 			string selectedRtf2 = this.txtSchema.SelectedRtf;
-			string[] array2 = new string[]
+			string[] words2 = new string[]
 			{
 				"\\b",
 				"\\i",
 				"\\super",
 				"\\sub"
 			};
-			bool flag3 = false;
-			bool flag4 = false;
-			for (int j = 0; j < array2.Length; j++)
+			bool bold2 = false;
+			bool italic2 = false;
+			for (int j = 0; j < words2.Length; j++)
 			{
-				if ((array2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b "))) || (array2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i "))))
+				if ((words2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b "))) || (words2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i "))))
 				{
-					if (array2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b ")))
+					if (words2[j] == "\\b" && (selectedRtf2.Contains("\\b\\") || selectedRtf2.Contains("\\b ")))
 					{
-						flag3 = true;
+						bold2 = true;
 					}
-					if (array2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i ")))
+					if (words2[j] == "\\i" && (selectedRtf2.Contains("\\i\\") || selectedRtf2.Contains("\\i ")))
 					{
-						flag4 = true;
+						italic2 = true;
 					}
 				}
 			}
 			string text2 = "{\\rtf1 ";
-			if (flag3)
+			if (bold2)
 			{
 				text2 += "\\b";
 			}
-			if (flag4)
+			if (italic2)
 			{
 				text2 += "\\i";
 			}
@@ -720,14 +720,14 @@ namespace minikin
 		}
 		private void btnCancel_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			bool flag = true;
+			bool confirmed = true;
 			if (this.isUpdated)
 			{
 				// The prompt appears only after edits; answering No leaves edit mode and the text
 				// as they are.
-				flag = (XtraMessageBox.Show("Сделанные изменения будут отменены. Продолжить?", "Предупреждение", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes);
+				confirmed = (XtraMessageBox.Show("Сделанные изменения будут отменены. Продолжить?", "Предупреждение", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes);
 			}
-			if (flag)
+			if (confirmed)
 			{
 				// isLoad is not set here, so this reload raises TextChanged and sets isUpdated
 				// again. The reset on the next line must stay after this assignment.
@@ -749,7 +749,7 @@ namespace minikin
 		/// Each symbol replaces the current selection, or is inserted at the caret, and then the
 		/// popup closes.
 		/// </summary>
-		private void simpleButton1_Click(object sender, EventArgs e)
+		private void cmdArrow_Click(object sender, EventArgs e)
 		{
 			this.txtSchema.SelectedText = "→";
 			this.popupContainer.HidePopup();
